@@ -1,0 +1,4 @@
+public class ErrorCodes
+{
+    public static string SESSION_EXPIRED = "sessionExpired";
+}
