@@ -24,6 +24,9 @@ public class GameTests
         foreach (FieldInfo field in typeof(Globals).GetFields())
             field.SetValue(null, field.FieldType == typeof(string) ? "" : Activator.CreateInstance(field.FieldType));
         typeof(WalletHandler).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        MainMenuHandler.Instance = null;
+        NftShopHandler.Instance = null;
+        ConfirmNftPurchase.Instance = null;
         Constants.AuthHeader = "YOUR_AUTH_TOKEN";
         Constants.NftPurchaseEndpoint = NftPurchaseEndpoint.Start();
         Scenes.Register();
@@ -224,7 +227,9 @@ public class GameTests
     [Fact]
     public void ExpiredSessionLogsOut()
     {
+        wallet.Balances[Constants.CoinContractAddress + ":" + Address] = 120;
         LogIn();
+        Assert.Equal(120, Globals.NumCannies);
         wallet.ExpireSession();
         Wait(0.1f);
         Assert.Contains("Toast: sessionExpired", output.ToString());
