@@ -9,7 +9,7 @@ public class Utils : MonoBehaviour
 {
     public static IEnumerator SendPostRequest(string url, JSONNode data, Action<string> callbackFunc)
     {
-        var request = new UnityWebRequest(url, "POST");
+        using var request = new UnityWebRequest(url, "POST");
         if(data != null)
         {
             byte[] bodyRaw = Encoding.UTF8.GetBytes(data.ToString());
@@ -26,7 +26,11 @@ public class Utils : MonoBehaviour
         Debug.Log("DemoGame: sending " + endpoint + " request");
         yield return request.SendWebRequest();
         Debug.Log("DemoGame: response: " + request.downloadHandler.text);
-        if (callbackFunc != null)
+        if (request.result != UnityWebRequest.Result.Success)
+        {
+            Debug.Log("DemoGame: " + endpoint + " request failed: " + request.error);
+        }
+        else if (callbackFunc != null)
         {
             callbackFunc(request.downloadHandler.text);
         }

@@ -51,7 +51,8 @@ public class WalletHandler
         NowGGWalletSdkManager.Instance.Initialize(Constants.ApiKey, Constants.AppId, delegateHandler,
             initSuccessCallback, delegate (string error)
             {
-                Debug.Log("Error occured while initialising sdk");
+                Debug.Log("Error occured while initialising sdk: " + error);
+                Utils.ShowAndroidToastMessage(error);
             });
     }
 

@@ -6,14 +6,17 @@ using System.Net.Http;
 
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
+        public enum Result { InProgress, Success, ConnectionError, ProtocolError }
         static readonly HttpClient client = new HttpClient();
         readonly Dictionary<string, string> headers = new Dictionary<string, string>();
         public string url;
         public string method;
         public UploadHandlerRaw uploadHandler;
         public DownloadHandlerBuffer downloadHandler;
+        public Result result = Result.InProgress;
+        public string error;
 
         public UnityWebRequest(string url, string method)
         {
@@ -35,13 +38,20 @@ namespace UnityEngine.Networking
             {
                 using HttpResponseMessage response = client.Send(message);
                 downloadHandler.text = new StreamReader(response.Content.ReadAsStream()).ReadToEnd();
+                result = response.IsSuccessStatusCode ? Result.Success : Result.ProtocolError;
+                if (!response.IsSuccessStatusCode) error = "HTTP/1.1 " + (int)response.StatusCode + " " + response.ReasonPhrase;
             }
-            catch (Exception)
+            catch (Exception e)
             {
                 downloadHandler.text = "";
+                result = Result.ConnectionError;
+                error = e.Message;
             }
             return new AsyncOperation { isDone = true };
         }
+
+        // The stand-in holds no native buffers, so there is nothing to release.
+        public void Dispose() { }
     }
 
     public class UploadHandlerRaw
