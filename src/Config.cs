@@ -4,7 +4,7 @@ public class Config : MonoBehaviour
 {
     public static bool IsUserLoggedIn
     {
-        get { return PlayerPrefs.GetInt("isUserLoggedIn", 0) == 1 ? true : false; }
+        get { return PlayerPrefs.GetInt("isUserLoggedIn", 0) == 1; }
         set
         {
             PlayerPrefs.SetInt("isUserLoggedIn", value ? 1 : 0);

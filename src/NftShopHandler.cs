@@ -75,6 +75,5 @@ public class NftShopHandler : MonoBehaviour
         Globals.CurrentlyPurchasingNftId = nftId;
         Globals.CurrentlyPurchasingNftPrice = itemCost + " CAnnY";
         goConfirmPopup.SetActive(true);
-        return;
     }
 }
