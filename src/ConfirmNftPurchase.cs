@@ -92,7 +92,6 @@ public class ConfirmNftPurchase : MonoBehaviour
     {
         GoLoadingIndicator.SetActive(false);
         GoContainerConfirm.SetActive(false);
-        GoLoadingIndicator.SetActive(false);
         GoPopupPurchaseConfirmed.SetActive(true);
     }
 }

@@ -29,7 +29,7 @@ public class WalletDelegateHandler : NowGGWalletDelgate
             Utils.ShowAndroidToastMessage(error);
             Globals.IsUserLoggedIn = false;
             Globals.NumCannies = 0;
-            UnityEngine.SceneManagement.SceneManager.LoadScene("MainMenu");
+            SceneManager.LoadScene("MainMenu");
         }
     }
 
